@@ -40,7 +40,15 @@ namespace ZzalCollectShuttle.Classes
             WindowsIdentity wi = WindowsIdentity.GetCurrent();
             // The SID string is fixed per Windows account, so every hit from one user carries the
             // same uid.
-            this._uid = wi.User.ToString();
+            try
+            {
+                this._uid = wi.User.ToString();
+            }
+            catch (NotImplementedException)
+            {
+                // Mono has no SID for the account, so its name stands in.
+                this._uid = wi.Name;
+            }
             if (this._debug_log)
             {
                 Debug.WriteLine("[GAUtil] Constructor");
