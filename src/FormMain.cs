@@ -620,8 +620,11 @@ namespace ZzalCollectShuttle
         {
             if (_thread_complete_number == _thread_number_sync)
             {
-                this.buttonStart.Text = "시작";
-                toolStripStatusLabel1.Text = "Job complete";
+                this.Invoke((MethodInvoker)delegate
+                {
+                    this.buttonStart.Text = "시작";
+                    toolStripStatusLabel1.Text = "Job complete";
+                });
                 _frmLog.AddLog("Job complete");
                 _isThreadAlive = false;
 
@@ -636,7 +639,7 @@ namespace ZzalCollectShuttle
             }
             else
             {
-                this.toolStripStatusLabel1.Text = _thread_complete_number + "/" + _thread_number_sync + " Thread stopped";
+                this.Invoke((MethodInvoker)delegate { this.toolStripStatusLabel1.Text = _thread_complete_number + "/" + _thread_number_sync + " Thread stopped"; });
             }
         }
 
@@ -694,7 +697,7 @@ namespace ZzalCollectShuttle
 
         private void FormMain_Noted(object sender, NotedArgs e)
         {
-            this.toolStripStatusLabel1.Text = e.Note;
+            this.BeginInvoke((MethodInvoker)delegate { this.toolStripStatusLabel1.Text = e.Note; });
             _frmLog.AddLog(e.Note);
         }
 
@@ -712,14 +715,14 @@ namespace ZzalCollectShuttle
             {
                 _sw.Stop();
 
-                this.buttonStart.Text   = "시작";
+                this.Invoke((MethodInvoker)delegate { this.buttonStart.Text = "시작"; });
                 _isThreadAlive          = false;
 
                 // Minutes is only the minutes component of the elapsed time, so a run of 1 h 15
                 // min shows 15.
                 String strDone = "Done (" + _sw.Elapsed.Minutes + " min.)";
                 _frmLog.AddLog(strDone);
-                this.toolStripStatusLabel1.Text = strDone;
+                this.Invoke((MethodInvoker)delegate { this.toolStripStatusLabel1.Text = strDone; });
             }
         }
 

@@ -284,6 +284,7 @@ namespace ZzalCollectShuttle.Classes
                             // appended to the source URL to form the post address.
                             Regex regexPostPageLink = new Regex(_textBoxPostLinkRegexText, RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Compiled);
                             MatchCollection matchesPostPage = regexPostPageLink.Matches(sreamReaderPostPage.ReadToEnd());
+                            sreamReaderPostPage.Close();
 
                             if (matchesPostPage.Count > 0)
                             {
