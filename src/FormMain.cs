@@ -88,6 +88,11 @@ namespace ZzalCollectShuttle
         {
             this.InitializeComponent();
 
+            // The base heights are design units (a 7x12 font): scale them as the font scaled the
+            // form, so the detail panel still fits where the font is larger (Mono).
+            _defHeightGroupBox = (int)(_defHeightGroupBox * this.CurrentAutoScaleDimensions.Height / 12F);
+            _defHeightPanel    = (int)(_defHeightPanel * this.CurrentAutoScaleDimensions.Height / 12F);
+
             // The list must be loaded before the settings, because loadSetting selects
             // LastSelected by combo index.
             loadBooruList();
@@ -526,10 +531,13 @@ namespace ZzalCollectShuttle
         /// <summary>
         /// The added text boxes are copied into the hidden textBoxContentsRegex0/1 fields before
         /// validation, because ValidateCheck reads the hidden fields. Only the first _newLableIdx
-        /// boxes are copied.
+        /// boxes are copied; the fields of rows not shown are emptied.
         /// </summary>
         private void buttonStart_Click(object sender, EventArgs e)
         {
+            textBoxContentsRegex0.Text = "";
+            textBoxContentsRegex1.Text = "";
+
             if (_newLableIdx >= 1)
             {
                 textBoxContentsRegex0.Text = (panelDetail.Controls.Find("newTextbox0", false))[0].Text;
