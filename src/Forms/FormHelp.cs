@@ -29,6 +29,7 @@ namespace ZzalCollectShuttle.Forms
             this.textBoxHelp.Name = "textBoxHelp";
             this.textBoxHelp.ReadOnly = true;
             this.textBoxHelp.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+            this.textBoxHelp.TabStop = false;
             this.textBoxHelp.Size = new System.Drawing.Size(516, 300);
             this.textBoxHelp.Text = String.Join(Environment.NewLine, new string[] {
                 "1. booru 목록에서 사이트를 고르면 boorulists.ini에 적힌 값이 채워집니다. Custom을 고르면 모든 칸을 비우고 직접 입력합니다.",

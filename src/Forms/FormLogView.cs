@@ -74,6 +74,7 @@ namespace ZzalCollectShuttle.Forms
             this.textBoxLog.Name = "textBoxLog";
             this.textBoxLog.ReadOnly = true;
             this.textBoxLog.ScrollBars = System.Windows.Forms.ScrollBars.Both;
+            this.textBoxLog.TabStop = false;
             this.textBoxLog.WordWrap = false;
             // 
             // FormLogView
