@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -39,6 +40,25 @@ namespace ZzalCollectShuttle.Tests
             string hit = Ui.Hits().Split('\n').First(line => line.Contains("cd=HOME"));
             Assert.Contains("t=screenview", hit);
             Assert.Contains("&av=1.0&", hit);
+
+            // A collector that answers with an error, or that nobody listens for, costs its hit
+            // and nothing else: the program goes on.
+            ToolStripMenuItem logView = Ui.Get<ToolStripMenuItem>(form, "로그뷰ToolStripMenuItem");
+            try
+            {
+                Ui.Proxy(Ui.RefusingPort);
+                Ui.Run(logView.PerformClick);
+                Ui.WaitFor(() => Ui.Refused().Any(request => request.StartsWith("/collect ")));
+                Ui.Proxy(Ui.RefusingPort + 1);
+                Ui.Run(logView.PerformClick);
+                Thread.Sleep(1000);
+            }
+            finally
+            {
+                Ui.Proxy(Ui.Port);
+            }
+            Assert.True(Ui.Run(() => form.Visible));
+            Ui.Run(Ui.Get<Forms.FormLogView>(form, "_frmLog").Close);
             Ui.Modal(form.Close);
         }
     }

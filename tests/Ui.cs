@@ -16,11 +16,14 @@ namespace ZzalCollectShuttle.Tests
     /// <summary>
     /// Runs the program's windows on one UI thread for the whole run, beside the stand-in server
     /// (port 18090, the analytics collector reached as the proxy) and with the shutdown stand-in
-    /// first on PATH. The program's folder is this one, where the console runner lies.
+    /// first on PATH. The program's folder is this one, where the console runner lies. A proxy on
+    /// RefusingPort answers every request with 503 and keeps its path and Cookie header.
     /// </summary>
     static class Ui
     {
         public const int Port = 18090;
+        public const int RefusingPort = 18091;
+        private static readonly List<string> _refused = new List<string>();
         public static readonly string Dir = AppDomain.CurrentDomain.BaseDirectory;
         public static readonly string HitLog = Path.Combine(Path.GetTempPath(), "zcs-hits-" + Guid.NewGuid() + ".log");
         public static readonly string ShutdownLog = Path.Combine(Path.GetTempPath(), "zcs-shutdown-" + Guid.NewGuid() + ".log");
@@ -35,7 +38,24 @@ namespace ZzalCollectShuttle.Tests
             Environment.SetEnvironmentVariable("SHUTDOWN_LOG", ShutdownLog);
 
             new StubServer(Port, HitLog, Path.Combine(Dir, "gallery.txt")).Start();
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Port);
+            Proxy(Port);
+            HttpListener refusing = new HttpListener();
+            refusing.Prefixes.Add("http://*:" + RefusingPort + "/");
+            refusing.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    HttpListenerContext context = refusing.GetContext();
+                    context.Request.InputStream.CopyTo(Stream.Null);
+                    lock (_refused)
+                    {
+                        _refused.Add(context.Request.Url.AbsolutePath + " " + context.Request.Headers["Cookie"]);
+                    }
+                    context.Response.StatusCode = 503;
+                    context.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
             string sites = File.ReadAllText(Path.Combine(Dir, "boorulists.ini"));
             File.WriteAllText(Path.Combine(Dir, "boorulists.ini"), sites.Replace(":18080/", ":" + Port + "/"));
 
@@ -55,6 +75,19 @@ namespace ZzalCollectShuttle.Tests
             thread.Start();
             ready.WaitOne();
             _invoker = invoker;
+        }
+
+        public static void Proxy(int port)
+        {
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
+        }
+
+        public static string[] Refused()
+        {
+            lock (_refused)
+            {
+                return _refused.ToArray();
+            }
         }
 
         public static void Run(Action action)

@@ -77,7 +77,8 @@ namespace ZzalCollectShuttle.Classes
         public enum HitType
         {
             SCREENVIEW = 0,
-            EVENT
+            EVENT,
+            EXCEPTION
         }
 
         /* Worker */
@@ -112,8 +113,7 @@ namespace ZzalCollectShuttle.Classes
             request.UserAgent = "ZCS/1.0";
             request.ContentType = "application/x-www-form-urlencoded";
             // ContentLength is the UTF-8 byte count, not the character count, so non-ASCII text,
-            // such as a description passed to SendException, yields a larger value than
-            // contents.Length.
+            // such as an account name in the uid, yields a larger value than contents.Length.
             request.ContentLength = content.Length;
 
             ReqParams rp = new ReqParams();
@@ -140,36 +140,51 @@ namespace ZzalCollectShuttle.Classes
             HttpWebRequest request = rp.request;
             string contents = rp.contents;
 
-            var stream = request.EndGetRequestStream(asynchronousResult);
+            // A collector that can't be reached costs this hit and nothing else.
+            try
+            {
+                using (var stream = request.EndGetRequestStream(asynchronousResult))
+                {
+                    var str = contents;
+                    // The body is encoded again from the same string with the same UTF-8 encoding
+                    // used for ContentLength, so the bytes written match the declared length; a
+                    // different encoding here would write a body whose size differs from the header.
+                    byte[] content = Encoding.UTF8.GetBytes(str);
+                    stream.Write(content, 0, content.Length);
 
-            var str = contents;
-            // The body is encoded again from the same string with the same UTF-8 encoding used for
-            // ContentLength, so the bytes written match the declared length; a different encoding
-            // here would write a body whose size differs from the header.
-            byte[] content = Encoding.UTF8.GetBytes(str);
-            stream.Write(content, 0, content.Length);
+                    stream.Close();
+                }
 
-            stream.Close();
-
-            // The request itself is passed as state because the response callback needs nothing
-            // else.
-            request.BeginGetResponse(
-                new AsyncCallback(GetResponseCallback),
-                request);
+                // The request itself is passed as state because the response callback needs
+                // nothing else.
+                request.BeginGetResponse(
+                    new AsyncCallback(GetResponseCallback),
+                    request);
+            }
+            catch (WebException)
+            {
+            }
         }
 
 
         private static void GetResponseCallback(IAsyncResult asynchronousResult)
         {
             HttpWebRequest request = (HttpWebRequest)asynchronousResult.AsyncState;
-            HttpWebResponse response = (HttpWebResponse)request.EndGetResponse(asynchronousResult);
-            var stream = response.GetResponseStream();
+            // An error status or a lost connection costs this hit and nothing else.
+            try
+            {
+                HttpWebResponse response = (HttpWebResponse)request.EndGetResponse(asynchronousResult);
+                var stream = response.GetResponseStream();
 
-            var sr = new StreamReader(stream);
-            var content = sr.ReadToEnd();
-            stream.Close();
-            sr.Close();
-            response.Close();
+                var sr = new StreamReader(stream);
+                var content = sr.ReadToEnd();
+                stream.Close();
+                sr.Close();
+                response.Close();
+            }
+            catch (WebException)
+            {
+            }
         }
 
 
@@ -227,7 +242,7 @@ namespace ZzalCollectShuttle.Classes
             string eventLabel = "")
         {
             // Labels are cut to their first 200 characters; the default empty label still sends an
-            // empty "el" field.
+            // empty "el" field. Action and label are escaped for the form body.
             if (eventLabel.Length > 200)
             {
                 eventLabel = eventLabel.Substring(0, 200);
@@ -237,9 +252,9 @@ namespace ZzalCollectShuttle.Classes
             /* Event Category */
             sb.Append("&ec=" + et.ToString());
             /* Event Action */
-            sb.Append("&ea=" + eventAction);
+            sb.Append("&ea=" + Uri.EscapeDataString(eventAction));
             /* Event Label */
-            sb.Append("&el=" + eventLabel);
+            sb.Append("&el=" + Uri.EscapeDataString(eventLabel));
 
             this.POST(sb.ToString());
             if (this._debug_log)
@@ -253,9 +268,9 @@ namespace ZzalCollectShuttle.Classes
          */
         public void SendException(string desc, bool isFatal = false)
         {
-            StringBuilder sb = this.NewPOSTData(HitType.EVENT);
+            StringBuilder sb = this.NewPOSTData(HitType.EXCEPTION);
             /* Exception Description */
-            sb.Append("&exd=" + desc);
+            sb.Append("&exd=" + Uri.EscapeDataString(desc));
             // The flag is sent as "1" when fatal and "0" otherwise.
             sb.Append("&exf=" + (isFatal ? "1":"0"));
 
