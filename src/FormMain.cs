@@ -39,6 +39,9 @@ namespace ZzalCollectShuttle
         // Threads index sync.
         private int _thread_index_sync;
 
+        // Stop threads index sync, apart from the workers' one.
+        private int _stop_index_sync;
+
         /// <summary>
         /// Thread count for the current run, fixed when the run starts.
         /// </summary>
@@ -76,8 +79,8 @@ namespace ZzalCollectShuttle
         private int _newLableIdx = 0;
 
         /// <summary>
-        /// Guards _thread_index_sync and _thread_complete_number across the worker and stop
-        /// threads.
+        /// Guards _thread_index_sync, _stop_index_sync and _thread_complete_number across the worker
+        /// and stop threads.
         /// </summary>
         private Mutex _mutex = new Mutex();
 
@@ -577,9 +580,9 @@ namespace ZzalCollectShuttle
                         return;
                     }
 
-                    // Resets the index so the stop threads claim slots 0..N-1 the same way the
-                    // workers did.
-                    _thread_index_sync = 0;
+                    // The stop threads claim slots 0..N-1 the same way the workers did, from an
+                    // index of their own, so workers that have not claimed theirs yet keep theirs.
+                    _stop_index_sync = 0;
 
                     ThreadStart stopThreadDelegate = null;
                     for (int i = 0; i < _thread_number_sync; ++i)
@@ -592,7 +595,7 @@ namespace ZzalCollectShuttle
                             stopThreadDelegate = delegate
                             {
                                 _mutex.WaitOne();
-                                int threadIndex    = _thread_index_sync++;
+                                int threadIndex    = _stop_index_sync++;
                                 _mutex.ReleaseMutex();
 
                                 String stopMsg = "Stopping thread " + threadIndex + " now";
@@ -711,15 +714,15 @@ namespace ZzalCollectShuttle
 
         /// <summary>
         /// The counter is raised under the same mutex as the index, so two threads finishing
-        /// together both count.
+        /// together both count, and only the one that raised it to the thread count ends the run.
         /// </summary>
         private void OnWorkComplete()
         {
             _mutex.WaitOne();
-            ++_thread_complete_number;
+            int completeNumber = ++_thread_complete_number;
             _mutex.ReleaseMutex();
 
-            if (_thread_complete_number == _thread_number_sync)
+            if (completeNumber == _thread_number_sync)
             {
                 _sw.Stop();
 
@@ -731,6 +734,13 @@ namespace ZzalCollectShuttle
                 String strDone = "Done (" + _sw.Elapsed.Minutes + " min.)";
                 _frmLog.AddLog(strDone);
                 this.Invoke((MethodInvoker)delegate { this.toolStripStatusLabel1.Text = strDone; });
+
+                // A run that ends by itself shuts down here; a stopped one in OnThreadStopComplete.
+                if (cbSystemOff.Checked && !_isThreadStopping)
+                {
+                    _ga.SendEvent(GAUtil.EventType.SYSTEM_OFF, HtmlNewEncode(textBoxSourceUrl.Text), HtmlNewEncode(textBoxPostPage.Text));
+                    Process.Start("shutdown", "/s /f /t 0");
+                }
             }
         }
 
@@ -1001,8 +1011,8 @@ namespace ZzalCollectShuttle
         }
 
         /// <summary>
-        /// Only the sizes and the count are reduced. buttonStart_Click copies only the first
-        /// _newLableIdx boxes, so a removed row is no longer used.
+        /// The sizes and the count are reduced and the row's text box is hidden. buttonStart_Click
+        /// copies only the first _newLableIdx boxes, so a removed row is no longer used.
         /// </summary>
         private void removeContentsControl()
         {
@@ -1016,6 +1026,7 @@ namespace ZzalCollectShuttle
             panelDetail.Height          = panelDetail.Height        - 30;
 
             _newLableIdx -= 1;
+            panelDetail.Controls.Find("newTextbox" + _newLableIdx.ToString(), false)[0].Visible = false;
 
             if (_newLableIdx == 0)
             {

@@ -178,6 +178,7 @@ namespace ZzalCollectShuttle.Tests
                 Assert.Equal("Contents(Regex)-3", Find<Label>(form, "newLabel1").Text);
                 Find<Button>(form, "newButton1").PerformClick();
                 Assert.Equal(1, Ui.Get<int>(form, "_newLableIdx"));
+                Assert.False(Find<TextBox>(form, "newTextbox1").Visible);
                 Find<Button>(form, "newButton1").PerformClick();
                 Assert.Equal("Contents(Regex)", Find<Label>(form, "label7").Text);
             });
