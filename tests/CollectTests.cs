@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -44,11 +45,22 @@ namespace ZzalCollectShuttle.Tests
             Ui.Collect(form);
 
             // Three posts a page, newest first: page 1 holds posts 8, 7, 6 and page 2 posts 5, 4, 3.
-            Assert.Equal(new[] { "Excluded/swimsuit.jpg", "scenery.jpg", "shimakaze.jpg", "sky.jpg",
+            Assert.Equal(new[] { "Excluded/swimsuit.jpg", "scenery.jpg", "shimakaze.jpg",
                                  "touhou/gif/flandre.gif", "touhou/swf/bad_apple.swf" }, Files(save));
             Assert.Equal(36000, new FileInfo(Path.Combine(save, "shimakaze.jpg")).Length);
             Assert.Contains("[1] Page = 1", Ui.Log(form));
             Assert.Contains("[0] Page = 2", Ui.Log(form));
+
+            // In pid mode the threads take turns by the 20 items the counter steps: pid 1, then 21.
+            Ui.Run(() =>
+            {
+                Ui.Get<TextBox>(form, "textBoxPostPage").Text = "http://127.0.0.1:18090/post?pid=[pid]&limit=3&tags=[tags]";
+                Ui.Get<TextBox>(form, "textBoxLimit").Text = "0-21";
+                Ui.Get<TextBox>(form, "textBoxSavePath").Text = Ui.NewDir();
+            });
+            Ui.Collect(form);
+            Assert.Equal(new[] { "[0] Pid = 1", "[1] Pid = 21" },
+                         Regex.Matches(Ui.Log(form), @"\[\d\] Pid = \d+").Cast<Match>().Select(match => match.Value).OrderBy(note => note));
             Ui.Modal(form.Close);
         }
 
@@ -56,7 +68,7 @@ namespace ZzalCollectShuttle.Tests
         public void Post_number_mode_shares_the_posts_out_across_two_threads()
         {
             string save = Ui.NewDir();
-            FormMain form = Ui.Start(Settings(save, 2, 1));
+            FormMain form = Ui.Start(Settings(save, 2, 1).Concat(new[] { "Cookie=session=abc" }).ToArray());
             Range(form, "1", "3");
 
             Ui.Collect(form);
@@ -65,6 +77,23 @@ namespace ZzalCollectShuttle.Tests
             Assert.Contains("[1] /image/1/reimu.jpg", Ui.Log(form));
             Assert.Contains("[0] /image/2/honoka.png", Ui.Log(form));
             Assert.Contains("[1] /image/3/flandre.gif", Ui.Log(form));
+
+            // A post page goes out with the Cookie setting (here refused, then fetched again). The
+            // site is named, as loopback addresses pass by the proxy.
+            Range(form, "1", "1");
+            Ui.Run(() => Ui.Get<TextBox>(form, "textBoxSourceUrl").Text = "http://booru.test/post/show/");
+            try
+            {
+                Ui.Proxy(Ui.RefusingPort);
+                Ui.Run(() => Ui.Get<Button>(form, "buttonStart").PerformClick());
+                Ui.WaitFor(() => Ui.Refused().Any(request => request.StartsWith("/post/show/1 ")));
+            }
+            finally
+            {
+                Ui.Proxy(Ui.Port);
+            }
+            Ui.WaitFor(() => form.ToolTipStatusString.StartsWith("Done ("));
+            Assert.Contains("/post/show/1 session=abc", Ui.Refused());
             Ui.Modal(form.Close);
         }
 
@@ -76,18 +105,19 @@ namespace ZzalCollectShuttle.Tests
             File.WriteAllText(scenery, "old");
             FormMain form = Ui.Start(Settings(save, 1, 1));
 
-            Range(form, "7", "7");
+            // A file under 35000 bytes fails, is not kept and is tried twice more.
+            Range(form, "4", "7");
             Ui.Collect(form);
             Assert.Equal("old", File.ReadAllText(scenery));
             Assert.Contains("중복 파일 발견", Ui.Log(form));
+            Assert.Equal(3, Regex.Matches(Ui.Log(form), "Download Failed; sky.jpg").Count);
+            Assert.False(File.Exists(Path.Combine(save, "sky.jpg")));
+            Assert.Contains("t=exception", Ui.Hits().Split('\n').First(hit => hit.Contains("exd=DownloadFailed")));
 
-            // Overwriting fetches it again; a file under 35000 bytes fails and is tried twice more.
+            // Overwriting fetches it again.
             Ui.Run(() => Ui.Get<RadioButton>(form, "radDupliRewrite").Checked = true);
-            Range(form, "4", "7");
             Ui.Collect(form);
             Assert.Equal(39000, new FileInfo(scenery).Length);
-            Assert.Equal(3, Regex.Matches(Ui.Log(form), "Download Failed; sky.jpg").Count);
-            Assert.Contains("exd=DownloadFailed", Ui.Hits());
 
             // With the extra row removed ("-"), no contents regex matches the flash post's <embed>.
             Ui.Run(() => ((Button)Ui.Get<Panel>(form, "panelDetail").Controls["newButton1"]).PerformClick());
@@ -104,11 +134,18 @@ namespace ZzalCollectShuttle.Tests
             File.Delete(Ui.ShutdownLog);
             FormMain form = Ui.Start(Settings(save, 2, 1, 3000));
             Button start = Ui.Get<Button>(form, "buttonStart");
-            Ui.Run(() =>
-            {
-                Ui.Get<CheckBox>(form, "cbSystemOff").Checked = true;
-                start.PerformClick();
-            });
+            Ui.Run(() => Ui.Get<CheckBox>(form, "cbSystemOff").Checked = true);
+
+            // A run that ends by itself shuts down once too.
+            Range(form, "1", "1");
+            Ui.Collect(form);
+            Ui.WaitFor(() => File.Exists(Ui.ShutdownLog));
+            Thread.Sleep(500);
+            Assert.Equal(new[] { "/s /f /t 0" }, File.ReadAllLines(Ui.ShutdownLog));
+            File.Delete(Ui.ShutdownLog);
+
+            Range(form, "1", "8");
+            Ui.Run(start.PerformClick);
             Ui.WaitFor(() => Ui.Log(form).Contains("/image/"));
 
             List<string> messages = Ui.Modal(() =>

@@ -219,18 +219,19 @@ namespace ZzalCollectShuttle.Classes
                 // item offset, not a page number, and it steps by 20 below.
                 if (_textBoxPostPageText.Contains("pid="))
                     isPidSchemeRunning = true;
+                int step = (isPidSchemeRunning == true) ? 20 : 1;
 
                 while (_currentPost <= endPage)
                 {
                     if (this._shouldStop)
                         break;
 
-                    // Same remainder split as in number mode, but applied to the page or pid
-                    // counter. Numbers that belong to other instances are skipped with no request
-                    // and no wait.
-                    if (_thread_number != 0 && _currentPost % _thread_number != _thread_index)
+                    // Same remainder split as in number mode, but applied to the page counter, or
+                    // to the pid counter's steps of 20. Numbers that belong to other instances
+                    // are skipped with no request and no wait.
+                    if (_thread_number != 0 && (_currentPost / step) % _thread_number != _thread_index)
                     {
-                        _currentPost++;
+                        _currentPost += step;
                     }
                     else
                     {
@@ -424,7 +425,7 @@ namespace ZzalCollectShuttle.Classes
 
                 requestPost.UserAgent = this._userAgent;
                 requestPost.Headers.Add("Cache-Control", "max-age=0");
-                requestPost.Headers.Add("Cookie", "mode=view; auto_page=1; blacklisted_tags=; locale=en; _sankakucomplex_session=YOUR_SESSION_COOKIE; __utma=YOUR_UTMA; __utmb=YOUR_UTMB; __utmc=YOUR_UTMC; __utmz=YOUR_UTMZ");
+                requestPost.Headers.Add("Cookie", this._cookie);
 
                 var responsePost = (HttpWebResponse)requestPost.GetResponse();
 
@@ -516,7 +517,7 @@ namespace ZzalCollectShuttle.Classes
                         }
 
                         // 저장 경로 제외 Tags 검증
-                        if (_textBoxExcludeTagsText.Length > 0)
+                        if (_checkBoxExcludeTagsChecked && _textBoxExcludeTagsText.Length > 0)
                         {
                             char[] delimiterChars = { ',' };
                             string[] splitedExcludeTags = _textBoxExcludeTagsText.Split(delimiterChars, StringSplitOptions.RemoveEmptyEntries);
@@ -594,7 +595,7 @@ namespace ZzalCollectShuttle.Classes
                         }
 
                         HttpWebRequest request = (HttpWebRequest)WebRequest.Create(TrimUrI(contentsUrl));
-                        request.UserAgent = "ZCS/1.0";
+                        request.UserAgent = this._userAgent;
                         request.Headers.Add("Cache-Control", "max-age=0");
                         // The post page is sent as the Referer with the file request.
                         request.Referer = TrimUrI(postUrl);
@@ -621,10 +622,12 @@ namespace ZzalCollectShuttle.Classes
                                 long filesize = fs.Length;
                                 fs.Close();
 
-                                // A file under 35000 bytes is treated as a failed download, and
-                                // the caller is asked to retry.
+                                // A file under 35000 bytes is treated as a failed download: it is
+                                // not kept, so the duplicate check does not take it for a saved
+                                // file, and the caller is asked to retry.
                                 if(filesize < 35000)
                                 {
+                                    File.Delete(savePath + @"\" + extension);
                                     noteStr = "[" + _thread_index + "] Download Failed; " + extension;
                                     OnNoted(new NotedArgs(noteStr));
 
@@ -682,12 +685,13 @@ namespace ZzalCollectShuttle.Classes
                 {
                     IniUtil preference = new IniUtil(preferencefile);
 
-                    this._maximumTryAgain = Convert.ToInt32(preference.GetIniValue("ZzalCollectShuttle", "MaximumTryAgain"));
-                    // A value of 0 becomes 3 tries. UserAgent, Cookie and SeparateSaveTags replace
-                    // their defaults only when they are not empty.
+                    int.TryParse(preference.GetIniValue("ZzalCollectShuttle", "MaximumTryAgain"), out this._maximumTryAgain);
+                    // A value of 0, missing or not a number, becomes 3 tries; such an interval is
+                    // 0. UserAgent, Cookie and SeparateSaveTags replace their defaults only when
+                    // they are not empty.
                     this._maximumTryAgain = (this._maximumTryAgain == 0) ? 3 : this._maximumTryAgain;
 
-                    this._downloadInterval = Convert.ToInt32(preference.GetIniValue("ZzalCollectShuttle", "DownloadInterval"));
+                    int.TryParse(preference.GetIniValue("ZzalCollectShuttle", "DownloadInterval"), out this._downloadInterval);
 
                     if (preference.GetIniValue("ZzalCollectShuttle", "UserAgent").Length > 0)
                         this._userAgent = preference.GetIniValue("ZzalCollectShuttle", "UserAgent");
