@@ -176,7 +176,7 @@ namespace ZzalCollectShuttle.Forms
                     }
                     else if (row.Cells["Column1"].Value.ToString() == "Save Folder Tags")
                     {
-                        iniUtil.SetIniValue("ZzalCollectShuttle", "SeparateSaveTags", row.Cells["Column2"].Value.ToString());
+                        iniUtil.SetIniValue("ZzalCollectShuttle", "SeparateSaveTags", Convert.ToString(row.Cells["Column2"].Value));
                     }
                     else if (row.Cells["Column1"].Value.ToString() == "Use Save Path")
                     {
@@ -184,7 +184,7 @@ namespace ZzalCollectShuttle.Forms
                     }
                     else if (row.Cells["Column1"].Value.ToString() == "Save Path")
                     {
-                        iniUtil.SetIniValue("ZzalCollectShuttle", "SavePath", row.Cells["Column2"].Value.ToString());
+                        iniUtil.SetIniValue("ZzalCollectShuttle", "SavePath", Convert.ToString(row.Cells["Column2"].Value));
                     }
 
                     // This runs inside the loop, so the same LastSelected value is written once
@@ -207,6 +207,9 @@ namespace ZzalCollectShuttle.Forms
             string cellValue = "";
             int numberValue;
             
+            // Each edit is checked anew, so a corrected value loses the error text of the last.
+            this.kryptonDataGridView1.Rows[e.RowIndex].Cells["Column2"].ErrorText = "";
+
             if (this.kryptonDataGridView1.Rows[e.RowIndex].Cells["Column2"].Value != null)
             {
                 cellValue = this.kryptonDataGridView1.Rows[e.RowIndex].Cells["Column2"].Value.ToString();
