@@ -42,6 +42,9 @@ namespace ZzalCollectShuttle
         // Stop threads index sync, apart from the workers' one.
         private int _stop_index_sync;
 
+        // Finished stop thread count, guarded by _mutex.
+        private int _stop_complete_number;
+
         /// <summary>
         /// Thread count for the current run, fixed when the run starts.
         /// </summary>
@@ -79,8 +82,8 @@ namespace ZzalCollectShuttle
         private int _newLableIdx = 0;
 
         /// <summary>
-        /// Guards _thread_index_sync, _stop_index_sync and _thread_complete_number across the worker
-        /// and stop threads.
+        /// Guards _thread_index_sync, _stop_index_sync, _thread_complete_number and
+        /// _stop_complete_number across the worker and stop threads.
         /// </summary>
         private Mutex _mutex = new Mutex();
 
@@ -583,6 +586,7 @@ namespace ZzalCollectShuttle
                     // The stop threads claim slots 0..N-1 the same way the workers did, from an
                     // index of their own, so workers that have not claimed theirs yet keep theirs.
                     _stop_index_sync = 0;
+                    _stop_complete_number = 0;
 
                     ThreadStart stopThreadDelegate = null;
                     for (int i = 0; i < _thread_number_sync; ++i)
@@ -624,12 +628,16 @@ namespace ZzalCollectShuttle
         }
 
         /// <summary>
-        /// Shows the final state only when the completed count reaches the run's thread count.
-        /// Otherwise it shows progress, e.g. "2/4 Thread stopped".
+        /// Shows the final state only in the stop thread that finished last, when every worker has
+        /// ended. Otherwise it shows progress, e.g. "2/4 Thread stopped".
         /// </summary>
         private void OnThreadStopComplete()
         {
-            if (_thread_complete_number == _thread_number_sync)
+            _mutex.WaitOne();
+            int stopCompleteNumber = ++_stop_complete_number;
+            _mutex.ReleaseMutex();
+
+            if (stopCompleteNumber == _thread_number_sync)
             {
                 this.Invoke((MethodInvoker)delegate
                 {
