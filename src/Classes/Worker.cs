@@ -38,7 +38,7 @@ namespace ZzalCollectShuttle.Classes
 
         private int _thread_index = 0;
         private int _thread_number = 0;
-        private int _currentPost = 0;
+        private int _currentPage = 0;
 
         private bool _dupliRewrite = false;
         private int _maximumTryAgain = 0;
@@ -175,10 +175,10 @@ namespace ZzalCollectShuttle.Classes
                 if (_textBoxLimitText.Contains('-'))
                 {
                     string[] limitArray = _textBoxLimitText.Split(new char[] { '-' });
-                    _currentPost = Convert.ToInt32(limitArray[0]);
+                    _currentPage = Convert.ToInt32(limitArray[0]);
                     endPage = Convert.ToInt32(limitArray[1]);
 
-                    _currentPost = (_currentPost == 0) ? 1 : _currentPost;
+                    _currentPage = (_currentPage == 0) ? 1 : _currentPage;
                 }
                 else
                 {
@@ -221,7 +221,7 @@ namespace ZzalCollectShuttle.Classes
                     isPidSchemeRunning = true;
                 int step = (isPidSchemeRunning == true) ? 20 : 1;
 
-                while (_currentPost <= endPage)
+                while (_currentPage <= endPage)
                 {
                     if (this._shouldStop)
                         break;
@@ -229,17 +229,17 @@ namespace ZzalCollectShuttle.Classes
                     // Same remainder split as in number mode, but applied to the page counter, or
                     // to the pid counter's steps of 20. Numbers that belong to other instances
                     // are skipped with no request and no wait.
-                    if (_thread_number != 0 && (_currentPost / step) % _thread_number != _thread_index)
+                    if (_thread_number != 0 && (_currentPage / step) % _thread_number != _thread_index)
                     {
-                        _currentPost += step;
+                        _currentPage += step;
                     }
                     else
                     {
 
                         if (isPidSchemeRunning == true)
-                            noteStr = "[" + _thread_index + "] Pid = " + _currentPost + " (" + stopwatch.Elapsed.Minutes + "min)";
+                            noteStr = "[" + _thread_index + "] Pid = " + _currentPage + " (" + stopwatch.Elapsed.Minutes + "min)";
                         else
-                            noteStr = "[" + _thread_index + "] Page = " + _currentPost + " (" + stopwatch.Elapsed.Minutes + "min)";
+                            noteStr = "[" + _thread_index + "] Page = " + _currentPage + " (" + stopwatch.Elapsed.Minutes + "min)";
 
                         if (isSubPageRunning == true)
                             noteStr += " Sub Page = " + subCurrentPage;
@@ -253,8 +253,8 @@ namespace ZzalCollectShuttle.Classes
                         // Placeholders in the template are filled in here. "[page]" and "[pid]"
                         // both get the counter. "[tags]" becomes empty when tags are off, and
                         // "[sub_page]" becomes "0" when there is no sub range.
-                        UrlPost = UrlPost.Replace("[page]", _currentPost.ToString());
-                        UrlPost = UrlPost.Replace("[pid]", _currentPost.ToString());
+                        UrlPost = UrlPost.Replace("[page]", _currentPage.ToString());
+                        UrlPost = UrlPost.Replace("[pid]", _currentPage.ToString());
 
                         if (_checkBoxTagsChecked)
                             UrlPost = UrlPost.Replace("[tags]", _textBoxTagsText.ToString());
@@ -353,9 +353,9 @@ namespace ZzalCollectShuttle.Classes
                             if (subCurrentPage == subEndPage)
                             {
                                 if (isPidSchemeRunning == true)
-                                    _currentPost += 20;
+                                    _currentPage += 20;
                                 else
-                                    _currentPost++;
+                                    _currentPage++;
 
                                 subCurrentPage = subCurrentPageOriginal;
                             }
@@ -386,7 +386,7 @@ namespace ZzalCollectShuttle.Classes
             OnNoted(new NotedArgs(noteStr));
 
             // Reset so that the counter does not carry over into the next run of this instance.
-            _currentPost = 0;
+            _currentPage = 0;
 
             stopwatch.Stop();
         }
@@ -450,15 +450,15 @@ namespace ZzalCollectShuttle.Classes
                     _textBoxContentsRegex1Text.Contains(')'))
                     regexString += @"|" + _textBoxContentsRegex1Text;
 
-                Regex regexTinyUrl = new Regex(regexString, RegexOptions.Compiled);
-                Match matchTinyUrl = regexTinyUrl.Match(resultPost);
+                Regex regexContents = new Regex(regexString, RegexOptions.Compiled);
+                Match matchContents = regexContents.Match(resultPost);
 
-                if (matchTinyUrl.Success)
+                if (matchContents.Success)
                 {
                     // 내용물 찾기
-                    String[] matchedContentString = new String[3] { matchTinyUrl.Groups[1].Value.ToString(),
-                                                                    matchTinyUrl.Groups[2].Value.ToString(),
-                                                                    matchTinyUrl.Groups[3].Value.ToString() };
+                    String[] matchedContentString = new String[3] { matchContents.Groups[1].Value.ToString(),
+                                                                    matchContents.Groups[2].Value.ToString(),
+                                                                    matchContents.Groups[3].Value.ToString() };
 
                     for (int mIndex = 0; mIndex < matchedContentString.Length; mIndex++)
                     {
@@ -481,12 +481,12 @@ namespace ZzalCollectShuttle.Classes
                         // The page title decides the tag folders. Every configured tag found in
                         // it, ignoring case, adds one folder level. A title holding two tags
                         // therefore nests the second tag's folder inside the first.
-                        Regex sanitaizePath = new Regex(@"<title>(.[^<]*)", RegexOptions.Compiled);
-                        Match saniatedPath = sanitaizePath.Match(resultPost);
+                        Regex regexTitle = new Regex(@"<title>(.[^<]*)", RegexOptions.Compiled);
+                        Match matchTitle = regexTitle.Match(resultPost);
 
-                        if (saniatedPath.Success)
+                        if (matchTitle.Success)
                         {
-                            String sanitaizedMatch = saniatedPath.Groups[1].ToString();
+                            String title = matchTitle.Groups[1].ToString();
 
                             String[] separateSaveTags = _separateSaveTags.Split(",".ToCharArray());
                             foreach (String tagOfSaveTags in separateSaveTags)
@@ -496,7 +496,7 @@ namespace ZzalCollectShuttle.Classes
                                 if (tagOfSaveTags.Length == 0)
                                     continue;
 
-                                if (sanitaizedMatch.IndexOf(tagOfSaveTags, StringComparison.OrdinalIgnoreCase) >= 0)
+                                if (title.IndexOf(tagOfSaveTags, StringComparison.OrdinalIgnoreCase) >= 0)
                                 {
                                     String subPath = tagOfSaveTags;
 
@@ -527,9 +527,9 @@ namespace ZzalCollectShuttle.Classes
                                 // If no title was found, this group is empty and no exclude tag
                                 // can match. Each matching exclude tag adds its own "Excluded"
                                 // level, so two matches give "Excluded\Excluded".
-                                String sanitaizedMatch = saniatedPath.Groups[1].ToString();
+                                String title = matchTitle.Groups[1].ToString();
 
-                                if (sanitaizedMatch.IndexOf(splitedExcludeTag, StringComparison.OrdinalIgnoreCase) >= 0)
+                                if (title.IndexOf(splitedExcludeTag, StringComparison.OrdinalIgnoreCase) >= 0)
                                 {
                                     noteStr = "[" + _thread_index + "] Excluded tags ( " + splitedExcludeTag + " )  " + postUrl;
                                     OnNoted(new NotedArgs(noteStr));
@@ -563,19 +563,18 @@ namespace ZzalCollectShuttle.Classes
                                 _ga.SendEvent(GAUtil.EventType.WORKING, "Explicit", contentsUrl);
                         }
 
-                        String[] tags = contentsUrl.Split('/');
+                        String[] urlParts = contentsUrl.Split('/');
 
-                        // Despite the name, this holds the whole file name: the last URL segment
-                        // with "%20" turned into spaces. That name is used on disk and in the
-                        // duplicate check.
-                        String extension = (tags.GetValue(tags.Length - 1)) as string;
-                        extension = Path.GetFileName(extension.Replace("%20", " "));
+                        // The file name is the last URL segment with "%20" turned into spaces.
+                        // That name is used on disk and in the duplicate check.
+                        String fileName = (urlParts.GetValue(urlParts.Length - 1)) as string;
+                        fileName = Path.GetFileName(fileName.Replace("%20", " "));
 
                         // A file name is matched on ".gif" or ".swf" anywhere in it, not only at
                         // the end, and such files go to their own subfolder.
-                        if (extension.Contains(".gif") == true)
+                        if (fileName.Contains(".gif") == true)
                             savePath += "\\gif";
-                        else if (extension.Contains(".swf"))
+                        else if (fileName.Contains(".swf"))
                             savePath += "\\swf";
 
                         // CreateDirectory also makes every missing folder in between, so nested
@@ -583,9 +582,9 @@ namespace ZzalCollectShuttle.Classes
                         if (Directory.Exists(savePath) == false)
                             Directory.CreateDirectory(savePath);
 
-                        if (System.IO.File.Exists(savePath + "\\" + extension))
+                        if (System.IO.File.Exists(savePath + "\\" + fileName))
                         {
-                            noteStr = "[" + _thread_index + "] 중복 파일 발견 " + savePath + "\\" + extension;
+                            noteStr = "[" + _thread_index + "] 중복 파일 발견 " + savePath + "\\" + fileName;
                             OnNoted(new NotedArgs(noteStr));
 
                             // Skipping counts as success, so there is no retry. It also returns
@@ -611,7 +610,7 @@ namespace ZzalCollectShuttle.Classes
                             byte[] buffer = new byte[BUFFER];
                             int read = stream.Read(buffer, 0, BUFFER);
 
-                            using (FileStream fs = new FileStream(savePath + @"\" + extension, FileMode.Create, FileAccess.Write))
+                            using (FileStream fs = new FileStream(savePath + @"\" + fileName, FileMode.Create, FileAccess.Write))
                             {
                                 while (read > 0)
                                 {
@@ -627,8 +626,8 @@ namespace ZzalCollectShuttle.Classes
                                 // file, and the caller is asked to retry.
                                 if(filesize < 35000)
                                 {
-                                    File.Delete(savePath + @"\" + extension);
-                                    noteStr = "[" + _thread_index + "] Download Failed; " + extension;
+                                    File.Delete(savePath + @"\" + fileName);
+                                    noteStr = "[" + _thread_index + "] Download Failed; " + fileName;
                                     OnNoted(new NotedArgs(noteStr));
 
                                     this._ga.SendException("DownloadFailed", false);                                    
@@ -636,7 +635,7 @@ namespace ZzalCollectShuttle.Classes
                                     return false;
                                 }
                                 else
-                                    this._ga.SendEvent(GAUtil.EventType.WORKING, "SavedFile", extension);
+                                    this._ga.SendEvent(GAUtil.EventType.WORKING, "SavedFile", fileName);
                             }
                         }
                     }
