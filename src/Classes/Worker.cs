@@ -352,10 +352,7 @@ namespace ZzalCollectShuttle.Classes
                             // and so on.
                             if (subCurrentPage == subEndPage)
                             {
-                                if (isPidSchemeRunning == true)
-                                    _currentPage += 20;
-                                else
-                                    _currentPage++;
+                                _currentPage += step;
 
                                 subCurrentPage = subCurrentPageOriginal;
                             }
