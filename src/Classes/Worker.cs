@@ -104,7 +104,6 @@ namespace ZzalCollectShuttle.Classes
                 noteStr = threadNumStr + " Start 글번호 기반";
                 OnNoted(new NotedArgs(noteStr));
 
-                noteStr = (threadNumStr + " Start 글번호 기반");
                 _ga.SendEvent(GAUtil.EventType.WORKING, "START", noteStr);
 
                 // With an empty bound the method returns here, so no "Done" note is sent for this
@@ -165,7 +164,6 @@ namespace ZzalCollectShuttle.Classes
                 noteStr = threadNumStr + " Start 페이지 기반";
                 OnNoted(new NotedArgs(noteStr));
 
-                noteStr = (threadNumStr + " Start 페이지 기반");
                 _ga.SendEvent(GAUtil.EventType.WORKING, "START", noteStr);
 
                 int endPage = 0;
@@ -257,7 +255,7 @@ namespace ZzalCollectShuttle.Classes
                         UrlPost = UrlPost.Replace("[pid]", _currentPage.ToString());
 
                         if (_checkBoxTagsChecked)
-                            UrlPost = UrlPost.Replace("[tags]", _textBoxTagsText.ToString());
+                            UrlPost = UrlPost.Replace("[tags]", _textBoxTagsText);
                         else
                             UrlPost = UrlPost.Replace("[tags]", "");
 
@@ -297,7 +295,7 @@ namespace ZzalCollectShuttle.Classes
                                     Stopwatch innerStopwatch = new Stopwatch();
                                     innerStopwatch.Start();
 
-                                    string postUrl = matchPostPage.Groups[1].Value.ToString();
+                                    string postUrl = matchPostPage.Groups[1].Value;
 
                                     if (SaveContents(_textBoxSourceUrlText + postUrl) == false)
                                     {
@@ -453,18 +451,16 @@ namespace ZzalCollectShuttle.Classes
                 if (matchContents.Success)
                 {
                     // 내용물 찾기
-                    String[] matchedContentString = new String[3] { matchContents.Groups[1].Value.ToString(),
-                                                                    matchContents.Groups[2].Value.ToString(),
-                                                                    matchContents.Groups[3].Value.ToString() };
+                    String[] matchedContentString = new String[3] { matchContents.Groups[1].Value,
+                                                                    matchContents.Groups[2].Value,
+                                                                    matchContents.Groups[3].Value };
 
                     for (int mIndex = 0; mIndex < matchedContentString.Length; mIndex++)
                     {
-                        String matchedContentStr = matchedContentString[mIndex];
+                        String contentsUrl = matchedContentString[mIndex];
 
-                        if (matchedContentStr == null || matchedContentStr.Length == 0)
+                        if (contentsUrl == null || contentsUrl.Length == 0)
                             continue;
-
-                        String contentsUrl = matchedContentStr;
 
                         if (contentsUrl[0] == '/' && contentsUrl[1] == '/')
                             contentsUrl = "https:" + contentsUrl;
@@ -551,9 +547,9 @@ namespace ZzalCollectShuttle.Classes
 
                             if (parsedFileUrl.Success)
                             {
-                                string url = parsedFileUrl.Groups[1].Value.ToString();
+                                string url = parsedFileUrl.Groups[1].Value;
 
-                                contentsUrl = "https://yande.re/sample/" + url + "/yande.re " + System.Text.RegularExpressions.Regex.Replace(postUrl, @"\D", "") + " sample.jpg";
+                                contentsUrl = "https://yande.re/sample/" + url + "/yande.re " + Regex.Replace(postUrl, @"\D", "") + " sample.jpg";
                                 _ga.SendEvent(GAUtil.EventType.WORKING, "ExplicitYandere", contentsUrl);
                             }
                             else
@@ -564,7 +560,7 @@ namespace ZzalCollectShuttle.Classes
 
                         // The file name is the last URL segment with "%20" turned into spaces.
                         // That name is used on disk and in the duplicate check.
-                        String fileName = (urlParts.GetValue(urlParts.Length - 1)) as string;
+                        String fileName = urlParts[urlParts.Length - 1];
                         fileName = Path.GetFileName(fileName.Replace("%20", " "));
 
                         // A file name is matched on ".gif" or ".swf" anywhere in it, not only at
@@ -674,7 +670,7 @@ namespace ZzalCollectShuttle.Classes
             try
             {
                 FileInfo f1 = new FileInfo(Application.ExecutablePath);
-                string dir = f1.Directory.FullName.ToString();
+                string dir = f1.Directory.FullName;
                 string preferencefile = dir + @"\" + @"settings.ini";
 
                 if (File.Exists(preferencefile))
