@@ -145,11 +145,10 @@ namespace ZzalCollectShuttle.Classes
             {
                 using (var stream = request.EndGetRequestStream(asynchronousResult))
                 {
-                    var str = contents;
                     // The body is encoded again from the same string with the same UTF-8 encoding
                     // used for ContentLength, so the bytes written match the declared length; a
                     // different encoding here would write a body whose size differs from the header.
-                    byte[] content = Encoding.UTF8.GetBytes(str);
+                    byte[] content = Encoding.UTF8.GetBytes(contents);
                     stream.Write(content, 0, content.Length);
 
                     stream.Close();
@@ -177,7 +176,7 @@ namespace ZzalCollectShuttle.Classes
                 var stream = response.GetResponseStream();
 
                 var sr = new StreamReader(stream);
-                var content = sr.ReadToEnd();
+                sr.ReadToEnd();
                 stream.Close();
                 sr.Close();
                 response.Close();
