@@ -84,7 +84,7 @@ namespace ZzalCollectShuttle.Forms
                 // The INI path is built from the executable's folder, not the working directory.
                 // It is always "<exe folder>\settings.ini".
                 FileInfo info = new FileInfo(Application.ExecutablePath);
-                string parentPath = info.Directory.FullName.ToString();
+                string parentPath = info.Directory.FullName;
                 string filePath = parentPath + @"\settings.ini";
 
                 if (File.Exists(filePath))
@@ -146,7 +146,7 @@ namespace ZzalCollectShuttle.Forms
             try
             {
                 FileInfo info = new FileInfo(Application.ExecutablePath);
-                string parentPath = info.Directory.FullName.ToString();
+                string parentPath = info.Directory.FullName;
                 string filePath = parentPath + @"\settings.ini";
                 IniUtil iniUtil = new IniUtil(filePath);
 
@@ -286,7 +286,7 @@ namespace ZzalCollectShuttle.Forms
             // Escape closes the dialog from within the grid, the same as Cancel, without saving.
             if (e.KeyCode == Keys.Escape)
             {
-                ((sender as ComponentFactory.Krypton.Toolkit.KryptonDataGridView).Parent as FormConfig).Close();
+                this.Close();
             }
         }
 
