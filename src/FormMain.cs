@@ -128,7 +128,7 @@ namespace ZzalCollectShuttle
         private void loadBooruList()
         {
             System.IO.FileInfo fi          = new FileInfo(Application.ExecutablePath);
-            string             parentPath  = fi.Directory.FullName.ToString();
+            string             parentPath  = fi.Directory.FullName;
             string             listIniPath = parentPath + "\\boorulists.ini";
 
             int i = 0;
@@ -164,7 +164,7 @@ namespace ZzalCollectShuttle
         private void loadSetting()
         {
             System.IO.FileInfo fi = new FileInfo(Application.ExecutablePath);
-            string  parentPath    = fi.Directory.FullName.ToString();
+            string  parentPath    = fi.Directory.FullName;
             string  settingsPath  = parentPath + "\\settings.ini";
 
             if (File.Exists(settingsPath))
@@ -236,7 +236,7 @@ namespace ZzalCollectShuttle
         private void saveSetting()
         {
             System.IO.FileInfo fi = new FileInfo(Application.ExecutablePath);
-            string parentPath     = fi.Directory.FullName.ToString();
+            string parentPath     = fi.Directory.FullName;
             string settingsPath   = parentPath + "\\settings.ini";
 
             IniUtil settings = new IniUtil(settingsPath);
@@ -664,10 +664,7 @@ namespace ZzalCollectShuttle
 
         private string HtmlNewEncode(string html)
         {
-            String encodeText = html;
-            encodeText = html.Replace("&", "amp;");
-
-            return encodeText;
+            return html.Replace("&", "amp;");
         }
 
         /// <summary>
@@ -706,7 +703,7 @@ namespace ZzalCollectShuttle
 
                     String startMsg = "Thread " + threadIndex + " starts";
                     _frmLog.AddLog(startMsg);
-                    _workerObjects[threadIndex++].DoWork();
+                    _workerObjects[threadIndex].DoWork();
                     OnWorkComplete();
                 });
 
@@ -781,7 +778,7 @@ namespace ZzalCollectShuttle
                 try
                 {
                     System.IO.FileInfo fi = new FileInfo(Application.ExecutablePath);
-                    string parentPath     = fi.Directory.FullName.ToString();
+                    string parentPath     = fi.Directory.FullName;
                     string listIniPath    = parentPath + "\\boorulists.ini";
 
                     if (File.Exists(listIniPath))
