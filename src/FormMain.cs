@@ -111,9 +111,6 @@ namespace ZzalCollectShuttle
             writer.WriteLine("Application Start" + " (" + DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + ")");
         }
 
-        /// <summary>
-        /// Shares the file naming pattern used by the constructor.
-        /// </summary>
         ~FormMain()
         {
         }
@@ -407,10 +404,10 @@ namespace ZzalCollectShuttle
                 {
                     // "1-5" splits into exactly two parts. "1-5-9" or "-5" fails one of the checks
                     // below.
-                    String[] sa    = textBoxLimit.Text.Split('-');
-                    String[] subSa = textBoxSubLimit.Text.Split('-');
+                    String[] limitArray    = textBoxLimit.Text.Split('-');
+                    String[] sublimitArray = textBoxSubLimit.Text.Split('-');
 
-                    if ( sa.Length != 2)
+                    if ( limitArray.Length != 2)
                     {
                         MessageBox.Show("페이지 범위 형식이 올바르지 않습니다. (ex: 1-5)", "짤 수집 셔틀!");
                         _ga.SendEvent(GAUtil.EventType.VALIDATE_FAIL, "NUMBER", "페이지 범위 형식이 올바르지 않습니다.");
@@ -422,8 +419,8 @@ namespace ZzalCollectShuttle
                     int  end_num       = 0;
                     try
                     {
-                        start_num = int.Parse(sa[0]);
-                        end_num   = int.Parse(sa[1]);
+                        start_num = int.Parse(limitArray[0]);
+                        end_num   = int.Parse(limitArray[1]);
                     }
                     catch
                     {
@@ -445,9 +442,9 @@ namespace ZzalCollectShuttle
                     }
 
                     // An empty sub-page range means no sub-page limit. A single number such as "5"
-                    // gives only one part, so reading subSa[1] throws and is reported as a format
-                    // error.
-                    if (subSa.Length == 1 && subSa[0].Length == 0)
+                    // gives only one part, so reading sublimitArray[1] throws and is reported as a
+                    // format error.
+                    if (sublimitArray.Length == 1 && sublimitArray[0].Length == 0)
                     {
                     }
                     else
@@ -457,8 +454,8 @@ namespace ZzalCollectShuttle
                         end_num   = 0;
                         try
                         {
-                            start_num = int.Parse(subSa[0]);
-                            end_num = int.Parse(subSa[1]);
+                            start_num = int.Parse(sublimitArray[0]);
+                            end_num = int.Parse(sublimitArray[1]);
                         }
                         catch
                         {
