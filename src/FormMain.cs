@@ -57,10 +57,10 @@ namespace ZzalCollectShuttle
         /// </summary>
         private int _thread_complete_number;
 
-        // Google Analsytics class.
+        // Google Analytics class.
         private GAUtil _ga = new GAUtil("UA-XXXXXXXX-X", Resources.AppVersion);
 
-        // For timecheck test.
+        // Time of the current run, for "Done (N min.)".
         private Stopwatch _sw = new Stopwatch();
 
         // Collect log
