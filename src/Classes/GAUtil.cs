@@ -150,8 +150,6 @@ namespace ZzalCollectShuttle.Classes
                     // different encoding here would write a body whose size differs from the header.
                     byte[] content = Encoding.UTF8.GetBytes(contents);
                     stream.Write(content, 0, content.Length);
-
-                    stream.Close();
                 }
 
                 // The request itself is passed as state because the response callback needs
